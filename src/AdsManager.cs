@@ -52,6 +52,7 @@ public class AdsManager : MonoBehaviour
             {
                 requestInterstitial(i);
             }
+            requestBanner();
         }
     }
 

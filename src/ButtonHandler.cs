@@ -368,7 +368,7 @@ public class ButtonHandler : MonoBehaviour {
     }
 
 	void interactable() {
-		GameObject.Find ("Canvas1/PlayPanel/FireBtn").GetComponent<Button>().gameObject.SetActive(true);
+		GameObject.Find ("Canvas1").transform.Find ("PlayPanel/FireBtn").GetComponent<Button>().gameObject.SetActive(true);
 	}
 
     /// <summary>
