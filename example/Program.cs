@@ -29,7 +29,7 @@ public static class Program
 		["info"] = ("Canvas1/PlayPanel", (handler, panel, arg) => handler.ShowInfo()),
 		["menu"] = ("Canvas1/PlayPanel", (handler, panel, arg) => handler.MenuPanel(0)),
 		["toggle"] = ("Canvas/SettingPanel/SettingBg/{0}", (handler, toggle, name) => toggle.GetComponent<Toggle>().isOn = !toggle.GetComponent<Toggle>().isOn),
-		["volume"] = ("Canvas/SettingPanel/VolumeSlider", (handler, slider, value) => slider.GetComponent<Slider>().value = float.Parse(value, CultureInfo.InvariantCulture)),
+		["volume"] = ("Canvas/SettingPanel/VolumeSlider", (handler, slider, value) => slider.GetComponent<Slider>().value = float.Parse(value)),
 		["save"] = ("Canvas/SettingPanel", (handler, panel, arg) => handler.SaveSetting()),
 		["closeinfo"] = ("Canvas/InfoPanel", (handler, panel, arg) => handler.ClossInfo()),
 		["rate"] = ("Canvas/RateUsPopUp", (handler, popup, arg) => handler.ratepressed()),
@@ -72,13 +72,14 @@ public static class Program
 	{
 		string[] words = line.Trim().Split(' ', 2);
 		string arg = words.Length > 1 ? words[1].Trim() : "";
-		if (words[0] == "wait")
+		bool number = float.TryParse(arg, out float seconds);
+		if (words[0] == "wait" && number)
 		{
-			for (int frame = (int)Math.Round(float.Parse(arg) / Host.step); frame > 0; frame--)
+			for (int frame = (int)Math.Round(seconds / Host.step); frame > 0; frame--)
 				Host.Frame();
 			return State();
 		}
-		if (!commands.TryGetValue(words[0], out var command))
+		if (!commands.TryGetValue(words[0], out var command) || words[0] == "volume" && !number)
 			return "unknown command: " + line;
 		GameObject shown = command.shown == null ? null : GameObject.Find(string.Format(command.shown, arg));
 		if (command.shown != null && shown == null)
