@@ -81,9 +81,10 @@ public static class Program
 		}
 		if (!commands.TryGetValue(words[0], out var command) || words[0] == "volume" && !number)
 			return "unknown command: " + line;
-		GameObject shown = command.shown == null ? null : GameObject.Find(string.Format(command.shown, arg));
-		if (command.shown != null && shown == null)
-			return string.Format(command.shown, arg) + " is not shown";
+		string path = command.shown == null ? null : string.Format(command.shown, arg);
+		GameObject shown = path == null ? null : GameObject.Find(path);
+		if (path != null && shown == null)
+			return path + " is not shown";
 		command.tap(GameObject.Find("ButtonHandler")?.GetComponent<ButtonHandler>(), shown, arg);
 		if (!Host.quit)
 			Host.Frame();

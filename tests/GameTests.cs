@@ -41,7 +41,7 @@ public class GameTests
 		return smoke.isPlaying && smoke.enableEmission;
 	}
 
-	static bool FireShown => Gun.transform.Find("ak47Spark").gameObject.activeSelf && Handler.firelight.gameObject.activeSelf;
+	static (bool spark, bool flash) Fire => (Gun.transform.Find("ak47Spark").gameObject.activeSelf, Handler.firelight.gameObject.activeSelf);
 
 	static string[] Modes(int taps) => Enumerable.Range(0, taps).Select(tap =>
 	{
@@ -97,10 +97,10 @@ public class GameTests
 		Assert.Equal(Gun.transform.Find("SpawnPoint").position, GameObject.Find("Shell(Clone)").transform.position);
 		Assert.Equal("Ak47 single", Handler.audioSource.clip.name);
 		Assert.True(Handler.audioSource.isPlaying);
-		Assert.True(FireShown);
+		Assert.Equal((true, true), Fire);
 		Assert.False(Smoking("Smoke"));
 		Run("wait 0.1");
-		Assert.False(Gun.transform.Find("ak47Spark").gameObject.activeSelf || Handler.firelight.gameObject.activeSelf);
+		Assert.Equal((false, false), Fire);
 		Assert.True(Smoking("Smoke"));
 		Assert.Equal(0, Lines("Handheld.Vibrate"));
 
@@ -140,7 +140,7 @@ public class GameTests
 	{
 		Run("mode", "mode", "wait 2", "fire", "release", "wait 1");
 		Assert.InRange(Shells, 9, 12);
-		Assert.True(FireShown);
+		Assert.Equal((true, true), Fire);
 		Light light = Handler.firelight;
 		SpriteRenderer spark = Gun.transform.Find("ak47Spark").GetComponent<SpriteRenderer>();
 		(float intensity, float alpha) = (light.intensity, spark.color.a);
@@ -150,10 +150,10 @@ public class GameTests
 		Run("wait 1.8");
 		Assert.True(Handler.audioSource.isPlaying);
 		Assert.InRange(Handler.audioSource.time, 1, 2.5f);
-		Assert.True(FireShown);
+		Assert.Equal((true, true), Fire);
 		Run("wait 0.5");
 		Assert.Equal(30, Shells);
-		Assert.False(Gun.transform.Find("ak47Spark").gameObject.activeSelf || Handler.firelight.gameObject.activeSelf);
+		Assert.Equal((false, false), Fire);
 		Assert.True(Smoking("Smoke2"));
 		Assert.False(Handler.audioSource.isPlaying);
 	}
