@@ -146,9 +146,13 @@ public class AdsManager : MonoBehaviour
     private AdRequest createAdRequest()
     {
         string androidID = string.Empty;
-        androidID = GetAndroidAdMobID();
+        if (test_mode && Application.platform == RuntimePlatform.Android)
+        {
+            androidID = GetAndroidAdMobID();
+        }
 
-        // With test_mode off, an empty ID is passed in place of the device hash.
+        // With test_mode off, or on a platform with no Android activity to read the ID from, an empty
+        // ID is passed in place of the device hash.
         return new AdRequest.Builder().AddTestDevice("SIMULATOR")
             .AddTestDevice(test_mode ? androidID : string.Empty).Build();
     }

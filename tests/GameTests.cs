@@ -21,6 +21,7 @@ public class GameTests
 	public GameTests()
 	{
 		PlayerPrefs.DeleteAll();
+		Application.platform = RuntimePlatform.Android;
 		Console.SetOut(output);
 		Program.Start();
 	}
@@ -316,7 +317,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void InterstitialsPauseTimeAndCarryTheHashedDeviceId()
+	public void InterstitialsPauseTimeAndCarryTheHashedDeviceIdOnAndroidOnly()
 	{
 		InterstitialAd ad = AdsManager.instance.interstitials[0];
 		float opened = -1, closed = -1;
@@ -332,6 +333,11 @@ public class GameTests
 		AdsManager.instance.interstitials[1] = new InterstitialAd("not-loaded");
 		AdsManager.instance.showInterstitial(1);
 		Assert.Equal(0, Lines("Interstitial not-loaded shown"));
+
+		// With no Android activity to read the id from, the ads still load, with an empty id.
+		Application.platform = RuntimePlatform.IPhonePlayer;
+		Program.Start();
+		Assert.All(AdsManager.instance.interstitials, each => Assert.Equal(new[] { "SIMULATOR", "" }, each.Request.TestDevices));
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the phone's Java side, reached through the engine's JNI bridge: it answers the calls that
-// read the device's Settings.Secure "android_id", an id this stand-in phone makes when it first boots.
+// read the device's Settings.Secure "android_id", an id this stand-in phone makes when it first boots. Off
+// Android (Application.platform) there is no Java side, and making a Java object throws.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +11,12 @@ namespace UnityEngine
 		static readonly Dictionary<string, string> secureSettings = new Dictionary<string, string> { ["android_id"] = Guid.NewGuid().ToString("N").Substring(0, 16) };
 		readonly string className;
 
-		public AndroidJavaObject(string className, params object[] args) => this.className = className;
+		public AndroidJavaObject(string className, params object[] args)
+		{
+			if (Application.platform != RuntimePlatform.Android)
+				throw new InvalidOperationException("JNI is only there on Android");
+			this.className = className;
+		}
 
 		public T GetStatic<T>(string fieldName) => (T)Answer(fieldName, null);
 

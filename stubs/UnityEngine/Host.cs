@@ -182,6 +182,12 @@ namespace UnityEngine
 		Escape
 	}
 
+	public enum RuntimePlatform
+	{
+		Android,
+		IPhonePlayer
+	}
+
 	public static class Input
 	{
 		public static bool GetKeyDown(KeyCode key) => Host.keysDown.Contains(key);
@@ -189,6 +195,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
+		/// <summary>
+		/// The stand-in is a phone running Android; a test may set another platform, where JNI isn't there.
+		/// </summary>
+		public static RuntimePlatform platform = RuntimePlatform.Android;
+
 		public static void Quit()
 		{
 			Console.WriteLine("Application.Quit");
