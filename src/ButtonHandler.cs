@@ -18,11 +18,11 @@ public class ButtonHandler : MonoBehaviour {
      public Animation gunFireAni;
 	public Button previousBtn;
 	public Text firetypetext;
-	bool ripad;
-	bool call;
-	bool Ripadcall;
+	bool fireHeld;
+	bool fireStarted;
+	bool autoFiring;
 	public GameObject currentActiveGun;
-	int i,j,adscount;
+	int singleShots,autoShots,adscount;
 	public AudioSource audioSource;
 	bool zoomin;
 	bool slowMotion;
@@ -101,7 +101,7 @@ public class ButtonHandler : MonoBehaviour {
 		
         adscount = 0;
 		zoomInOutBtn = GameObject.Find("Canvas1/PlayPanel/ZoomInOut").gameObject;
-        Ripadcall = false;
+        autoFiring = false;
 		zoomin = false;
 		slowMotion = false;
 		// ClickBtn skips its stop block while previousBtn is null, which this call depends on,
@@ -170,7 +170,7 @@ public class ButtonHandler : MonoBehaviour {
 			singalC = single();
 			SimiC = simi();
 			AutoC = auto();
-			Ripadcall =false;
+			autoFiring =false;
 		}
 		if(PlayerPrefs.GetInt("firetype") == 1)
 		{
@@ -262,7 +262,7 @@ public class ButtonHandler : MonoBehaviour {
 			singalC = single();
 			SimiC = simi();
 			AutoC = auto();
-			Ripadcall =false;
+			autoFiring =false;
 		}
 		previousBtn = current;
 		for(int i = 0; i < Guns.Length ; i++)
@@ -315,19 +315,19 @@ public class ButtonHandler : MonoBehaviour {
 		if(singalC !=null)
 		StopCoroutine(singalC);
 
-		if( !Ripadcall)
+		if( !autoFiring)
 		{
-			j=0;
+			autoShots=0;
 			AutoC = auto();
 		}
-		ripad = true;
-		i=0;
+		fireHeld = true;
+		singleShots=0;
 		currentActiveGun.gameObject.GetComponent<Animator>().enabled = true;
 		singalC = single();
 		SimiC = simi();
-		// call stays true from press until unpress, so extra press events before release start
+		// fireStarted stays true from press until unpress, so extra press events before release start
 		// nothing.
-		if(call == false)
+		if(fireStarted == false)
 		{
 			if(smoke && smoke.isPlaying)
 			{
@@ -347,13 +347,13 @@ public class ButtonHandler : MonoBehaviour {
 			{
 				StartCoroutine(SimiC);
 			}
-			else if(PlayerPrefs.GetInt("firetype") == 3 && !Ripadcall)
+			else if(PlayerPrefs.GetInt("firetype") == 3 && !autoFiring)
 			{
 				StartCoroutine(AutoC);
-				Ripadcall = true;
+				autoFiring = true;
 			}
 			
-			call = true;
+			fireStarted = true;
 		}
 		
 	}
@@ -362,8 +362,8 @@ public class ButtonHandler : MonoBehaviour {
 		// The fire button is hidden for 0.2 s after release, which limits how quickly firing can
 		// be triggered again.
 		GameObject.Find ("Canvas1/PlayPanel/FireBtn").GetComponent<Button>().gameObject.SetActive(false);
-		ripad = false;
-		call = false;
+		fireHeld = false;
+		fireStarted = false;
    		Invoke("interactable",0.2f);
     }
 
@@ -372,12 +372,12 @@ public class ButtonHandler : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Fires once, because i goes from 0 to 1, then starts the smoke after a 0.1 s wait.
+    /// Fires once, because singleShots goes from 0 to 1, then starts the smoke after a 0.1 s wait.
     /// </summary>
     IEnumerator single(){
 		
 		audioSource.Play();
-		while(i<1)
+		while(singleShots<1)
 		{
 				currentActiveGun.gameObject.GetComponent<Animator>().SetTrigger("Fire");
 				currentActiveGun.transform.Find("ak47Spark").gameObject.SetActive(true);
@@ -395,7 +395,7 @@ public class ButtonHandler : MonoBehaviour {
                     	Handheld.Vibrate();
 					}
 					yield return new WaitForSeconds(0.1f);
-				i++;
+				singleShots++;
 		}
 		
 			currentActiveGun.gameObject.GetComponent<Animator>().SetBool("simi",false);
@@ -410,12 +410,12 @@ public class ButtonHandler : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Fires every 0.4 s while ripad is set. Once unpress clears it, the loop ends after the
+	/// Fires every 0.4 s while fireHeld is set. Once unpress clears it, the loop ends after the
 	/// current wait and the smoke starts.
 	/// </summary>
 	IEnumerator simi()
 	{
-		while (ripad == true)
+		while (fireHeld == true)
         {
 			currentActiveGun.gameObject.GetComponent<Animator>().SetTrigger("Fire");
 			currentActiveGun.transform.Find("ak47Spark").gameObject.SetActive(true);
@@ -456,7 +456,7 @@ public class ButtonHandler : MonoBehaviour {
 		
 		firelight.gameObject.SetActive(true);
 		currentActiveGun.transform.Find("ak47Spark").gameObject.SetActive(true);
-		while(j<30)
+		while(autoShots<30)
 		{	
 			// Within one second of the clip's end, playback jumps back to the gun's
 			// soundRepeatPoint, so the sound lasts the whole burst. For example, a 4 s clip
@@ -478,7 +478,7 @@ public class ButtonHandler : MonoBehaviour {
                 	Handheld.Vibrate();
 				}
 				yield return new WaitForSeconds(0.1f);
-			j++;
+			autoShots++;
 		}
 			
 			audioSource.Stop();
@@ -490,7 +490,7 @@ public class ButtonHandler : MonoBehaviour {
 				smoke2.Play();
 			}
 			// Clearing this lets the next press start a new burst.
-			Ripadcall = false;
+			autoFiring = false;
 		firelight.gameObject.SetActive(false);
 		currentActiveGun.transform.Find("ak47Spark").gameObject.SetActive(false);
 		StopCoroutine(AutoC);
