@@ -86,10 +86,10 @@ public class GunInfo : MonoBehaviour
 			transform.position = Vector3.MoveTowards (transform.position, new Vector3 (previosPosition.x + 0.45023536f, previosPosition.y + 0.080996f, activeGunButton.transform.position.z), 3f * Time.deltaTime);
 			transform.localScale = Vector3.Lerp (transform.localScale, new Vector3 (0.2053f, 0.2053f, 1), 8f * Time.deltaTime);
 		}
-		float y = previosPosition.x + 0.45023536f;
+		float returnX = previosPosition.x + 0.45023536f;
 		// MoveTowards lands exactly on its target, so exact float equality works for x. Vector3 ==
 		// is approximate, so the Lerped scale is accepted once it is close enough.
-		if (transform.position.x == y  && transform.localScale == new Vector3 (0.2053f, 0.2053f, 1)) 
+		if (transform.position.x == returnX  && transform.localScale == new Vector3 (0.2053f, 0.2053f, 1)) 
 		{
 			activeGunButton.gameObject.SetActive(true);
 			
