@@ -28,9 +28,9 @@ public class hideMessageBox : MonoBehaviour {
 			// Alpha falls by 1 per second. The object is deactivated on the first frame alpha is
 			// below 0.
 			if (img.color.a >= 0) {
-				float num = Time.deltaTime * 1f;
-				img.color = new Color (img.color.r, img.color.g, img.color.b, img.color.a - num);
-				text.color = new Color (text.color.r, text.color.g, text.color.b, text.color.a - num);
+				float fade = Time.deltaTime;
+				img.color = new Color (img.color.r, img.color.g, img.color.b, img.color.a - fade);
+				text.color = new Color (text.color.r, text.color.g, text.color.b, text.color.a - fade);
 			} else {
 				this.gameObject.SetActive (false);
 			}
